@@ -98,19 +98,10 @@ public static class Scenes
         route.AddComponent<Route>();
         Make("waypoint", 25, 20, route).AddComponent<Renderer>();
         Make("waypoint", 35, 20, route).AddComponent<Renderer>();
-        GameObject alien = Make("alien", 25, 20, null, "enemy");
-        Sphere(alien, 0.5f, false);
-        Health health = alien.AddComponent<Health>();
-        health.herido = Clips("alien_hurt");
-        health.muerte = Clips("alien_death");
-        health.bloodPrefab = blood;
-        alien.AddComponent<NavMeshAgent>();
+        GameObject alien = Body("alien", 25, 20, "enemy", "alien_hurt", "alien_death", blood);
         alien.AddComponent<Animator>();
-        alien.AddComponent<AudioSource>();
         alien.AddComponent<Enemy>().route = route.transform;
-        GameObject sight = Make("vision", 25, 20, alien);
-        Sphere(sight, 5, true);
-        sight.AddComponent<Vision>().targetTag = "trooper";
+        Sight(alien, 5, "trooper");
 
         MakeAntenna("antenna1", 3, 4, true, alien);
         MakeAntenna("antenna2", 30, 0, false, alien);
@@ -121,16 +112,30 @@ public static class Scenes
         scrap.AddComponent<Chatarra>();
     }
 
-    static Trooper MakeTrooper(string nick, Trooper.Trooper_type type, float x, GameObject blood, GameObject fire)
+    // A living body: a collider, Health, a NavMeshAgent and an AudioSource.
+    static GameObject Body(string name, float x, float z, string tag, string hurt, string death, GameObject blood)
     {
-        GameObject g = Make(nick, x, 0, null, "trooper");
+        GameObject g = Make(name, x, z, null, tag);
         Sphere(g, 0.5f, false);
         Health health = g.AddComponent<Health>();
-        health.herido = Clips("hurt");
-        health.muerte = Clips("death");
+        health.herido = Clips(hurt);
+        health.muerte = Clips(death);
         health.bloodPrefab = blood;
         g.AddComponent<NavMeshAgent>();
         g.AddComponent<AudioSource>();
+        return g;
+    }
+
+    static void Sight(GameObject g, float radius, string targetTag)
+    {
+        GameObject sight = Make("vision", g.transform.position.x, g.transform.position.z, g);
+        Sphere(sight, radius, true);
+        sight.AddComponent<Vision>().targetTag = targetTag;
+    }
+
+    static Trooper MakeTrooper(string nick, Trooper.Trooper_type type, float x, GameObject blood, GameObject fire)
+    {
+        GameObject g = Body(nick, x, 0, "trooper", "hurt", "death", blood);
         Trooper t = g.AddComponent<Trooper>();
         t.type = type;
         t.nick = nick;
@@ -149,9 +154,7 @@ public static class Scenes
         t.model.AddComponent<AudioSource>();
         t.selectionCircle = Make("selectionCircle", x, 0, g);
         t.firePosition = Make("firePosition", x, 0, g).transform;
-        GameObject sight = Make("vision", x, 0, g);
-        Sphere(sight, 8, true);
-        sight.AddComponent<Vision>().targetTag = "enemy";
+        Sight(g, 8, "enemy");
         return t;
     }
 

@@ -189,6 +189,8 @@ public class GameTests
         Assert.Null(Alien.GetComponent<Enemy>());
         Assert.True(Alien.GetComponent<NavMeshAgent>().isStopped);
         Assert.All(Trooper.trooperList, t => Assert.False(t.die));
+        Assert.NotEqual(Quaternion.identity, Get("Rambo").transform.rotation);
+        Assert.NotNull(GameObject.Find("fire(Clone)"));
         Assert.Contains("Alien muere", output.ToString());
     }
 
