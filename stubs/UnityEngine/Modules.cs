@@ -35,12 +35,10 @@ namespace UnityEngine.AI
 
         void Update()
         {
-            float left = remainingDistance;
-            if (isStopped || left == 0)
-                return;
             Vector3 d = destination - transform.position;
             d.y = 0;
-            transform.position += d * Math.Min(1, speed * Time.deltaTime / left);
+            if (!isStopped && d.magnitude > 0)
+                transform.position += d * Math.Min(1, speed * Time.deltaTime / d.magnitude);
         }
     }
 }

@@ -34,7 +34,7 @@ namespace UnityEngine
 
             foreach (MonoBehaviour b in All<MonoBehaviour>())
             {
-                if (!b.started && !b.destroyed)
+                if (!b.started)
                 {
                     b.started = true;
                     b.Call("Start");
