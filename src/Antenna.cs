@@ -35,8 +35,11 @@ public class Antenna : MonoBehaviour
 
     public void Repair()
     {
+        if(!active)
+        {
+            activated ++;
+        }
         active = true;
-        activated ++;
         if(ani)
         { 
             GetComponent<Animator>().Play("radio_on");
@@ -45,7 +48,7 @@ public class Antenna : MonoBehaviour
         foreach(Transform enem in enemyAlarm)
         {
             // Alarm point is offset 2 units along world X.
-            enem.GetComponent<Enemy>().Alarm(transform.position + new Vector3(2, 0, 0));
+            enem.SendMessage("Alarm", transform.position + new Vector3(2, 0, 0), SendMessageOptions.DontRequireReceiver);
         }
     }
 

@@ -141,6 +141,15 @@ public class GameTests
     }
 
     [Fact]
+    public void RepairingAnAntennaThatIsOnCountsItOnce()
+    {
+        Play("level", "click 2 0", "click 3 4", "press GO", "wait 12");
+        Assert.Contains("♪ connection", output.ToString());
+        Assert.Equal(1, Antenna.activated);
+        Assert.False(UI._UI.congratulationsPanel.activeSelf);
+    }
+
+    [Fact]
     public void MedicHealsAndRevives()
     {
         Play("level");
@@ -192,6 +201,10 @@ public class GameTests
         Assert.NotEqual(Quaternion.identity, Get("Rambo").transform.rotation);
         Assert.NotNull(GameObject.Find("fire(Clone)"));
         Assert.Contains("Alien muere", output.ToString());
+        // A repair that calls the dead alien still goes through.
+        Run(Select("Teodor"), "click 30 0", "press GO", "wait 15");
+        Assert.Equal(2, Antenna.activated);
+        Assert.DoesNotContain("NullReferenceException", output.ToString());
     }
 
     [Fact]
