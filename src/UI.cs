@@ -210,7 +210,7 @@ public class UI : MonoBehaviour
         orders.Clear();
         trooperPanel.GetComponent<Animator>().Play("trooperPanelShow");
 
-        if (!trooper.GetComponent<Trooper>().isOnline)
+        if (!trooper.isOnline)
         {
             nowifi.SetActive(true);
         }
